@@ -12,11 +12,10 @@ namespace tallaFen
 		/// The main entry point for the application.
 		/// </summary>
 		[MTAThread]
-		static void Main()
+		static void Main(string[] args)
 		{
-			// The parameterless constructor leaves args null, so Form1_Load opens no command-line
-			// file.
-			Application.Run(new Form1());
+			// Form1_Load opens the file named by the arguments, rejoined at their spaces.
+			Application.Run(new Form1(args));
 		}
 	}
 }
