@@ -173,6 +173,7 @@ namespace tallaFen
 			this.menuItem1.MenuItems.Add(this.menuItem4);
 			this.menuItem1.MenuItems.Add(this.menuItemExit);
 			this.menuItem1.Text = "File";
+			this.menuItem1.Popup += new System.EventHandler(this.menuItem1_Popup);
 			// 
 			// menuItemNew
 			// 
@@ -222,6 +223,7 @@ namespace tallaFen
 			this.menuItem2.MenuItems.Add(this.menuItem6);
 			this.menuItem2.MenuItems.Add(this.menuItemCountCharacters);
 			this.menuItem2.Text = "Edit";
+			this.menuItem2.Popup += new System.EventHandler(this.menuItem2_Popup);
 			// 
 			// menuItemCut
 			// 
@@ -296,6 +298,7 @@ namespace tallaFen
 			this.contextMenu1.MenuItems.Add(this.menuItem9);
 			this.contextMenu1.MenuItems.Add(this.menuItemCtxInsertDate);
 			this.contextMenu1.MenuItems.Add(this.menuItemCtxCountCharacters);
+			this.contextMenu1.Popup += new System.EventHandler(this.menuItemCtx_Popup);
 			// 
 			// menuItemCtxSelectAll
 			// 
