@@ -674,7 +674,7 @@ namespace tallaFen
         private void doExitCommand()
         {
             // Yes saves then exits, No exits without saving, Cancel returns and keeps the editor
-            // open.
+            // open, as does a save that was cancelled or failed.
             if (!isSaved)
             {
                 DialogResult result = MessageBox.Show("Save current file ?", "Alert",
@@ -682,6 +682,7 @@ namespace tallaFen
                 if (result == DialogResult.Yes)
                 {
                     doSaveCommand();
+                    if (!isSaved) { return; }
                 }
                 if (result == DialogResult.Cancel)
                 {
@@ -912,7 +913,7 @@ namespace tallaFen
         private void doNewCommand()
         {
             // Offers only Yes or No; a document without a name goes through Save As, a named one
-            // is saved in place.
+            // is saved in place. A save that was cancelled or failed keeps the editor as it is.
             if (isSaved == false)
             {
                 DialogResult result = MessageBox.Show("Save current file ?", "Alert",
@@ -928,6 +929,7 @@ namespace tallaFen
                     {
                         doSaveCommand();
                     }
+                    if (!isSaved) { return; }
                 }
             }
 

@@ -156,8 +156,10 @@ namespace tallaFen.Tests
 			using (var ed = new Editor())
 			{
 				ed.Box.Text = "draft";
+				ed.Click("File", "New", ed.Reply(DialogResult.Yes));
+				Assert.Equal("draft", ed.Box.Text);
 				ed.Click("File", "New", ed.Reply(DialogResult.Yes), ed.Choose(path), ed.Reply(DialogResult.OK));
-				Assert.Equal(new[] { "Save current file ?", SaveFilters, "File saved." }, ed.Shown);
+				Assert.Equal(new[] { "Save current file ?", "Save As", "Save current file ?", SaveFilters, "File saved." }, ed.Shown);
 				Assert.Equal("draft", File.ReadAllText(path));
 				Assert.Equal("", ed.Box.Text);
 				Assert.Equal("Unknown.txt", ed.Form.Text);
@@ -241,13 +243,14 @@ namespace tallaFen.Tests
 		}
 
 		[Fact]
-		public void ExitAnsweredCancelKeepsTheWindow()
+		public void ExitCancelledOrNotSavedKeepsTheWindow()
 		{
 			using (var ed = new Editor())
 			{
 				ed.Box.Text = "unsaved";
 				ed.Click("File", "Exit", ed.Reply(DialogResult.Cancel));
-				Assert.Equal(new[] { "Save current file ?" }, ed.Shown);
+				ed.Click("File", "Exit", ed.Reply(DialogResult.Yes));
+				Assert.Equal(new[] { "Save current file ?", "Save current file ?", "Save As" }, ed.Shown);
 				Assert.True(ed.Form.Visible);
 				Assert.Equal("unsaved", ed.Box.Text);
 			}
