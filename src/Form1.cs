@@ -442,8 +442,9 @@ namespace tallaFen
                 try 
                 {
                     StreamReader s= new StreamReader(filename);
-                    string txt = s.ReadToEnd();
-                    s.Close();
+                    string txt;
+                    try { txt = s.ReadToEnd(); }
+                    finally { s.Close(); }
                 
                     this.textBox1.Text=txt;
                     this.actualFileName=filename;
@@ -827,6 +828,7 @@ namespace tallaFen
             }
             else
             {
+                fdlg.Dispose();
                 return;
             }
             fdlg.Dispose();
@@ -835,8 +837,9 @@ namespace tallaFen
             try
             {
                 StreamReader s = new StreamReader(fileName);
-                string txt = s.ReadToEnd();
-                s.Close();
+                string txt;
+                try { txt = s.ReadToEnd(); }
+                finally { s.Close(); }
 
                 this.textBox1.Text = txt;
                 this.actualFileName = fileName;
@@ -877,6 +880,7 @@ namespace tallaFen
             }
             else
             {
+                fdlg.Dispose();
                 return;
             }
             fdlg.Dispose();
@@ -892,8 +896,8 @@ namespace tallaFen
                 fileName = fileName.Trim();
                 // StreamWriter(path) creates the file or overwrites an existing one.
                 StreamWriter s = new StreamWriter(fileName);
-                s.Write(textBox1.Text);
-                s.Close();
+                try { s.Write(textBox1.Text); }
+                finally { s.Close(); }
                 MessageBox.Show("File saved.", "Info",
                     MessageBoxButtons.OK, MessageBoxIcon.Question,
                     MessageBoxDefaultButton.Button1);
@@ -954,8 +958,8 @@ namespace tallaFen
             {
                 actualFileName = actualFileName.Trim();
                 StreamWriter s = new StreamWriter(actualFileName);
-                s.Write(textBox1.Text);
-                s.Close();
+                try { s.Write(textBox1.Text); }
+                finally { s.Close(); }
                 MessageBox.Show("File saved.", "Info", MessageBoxButtons.OK, MessageBoxIcon.Question,
                     MessageBoxDefaultButton.Button1);
                 // Reached only when the write did not throw, so a failed save leaves the "*" in
