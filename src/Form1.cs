@@ -327,7 +327,7 @@ namespace tallaFen
 			// menuItemCtxCancella
 			// 
 			this.menuItemCtxCancella.Text = "Delete";
-			this.menuItemCtxCancella.Click += new System.EventHandler(this.menuItem8_Click);
+			this.menuItemCtxCancella.Click += new System.EventHandler(this.menuItemCtxCancella_Click);
 			// 
 			// menuItem9
 			// 
@@ -527,7 +527,7 @@ namespace tallaFen
 			doPasteCommand();
 		}
 
-		private void menuItem8_Click(object sender, System.EventArgs e)
+		private void menuItemCtxCancella_Click(object sender, System.EventArgs e)
 		{
 			doDeleteCommand();
 		}
