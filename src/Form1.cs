@@ -563,9 +563,7 @@ namespace tallaFen
 				
 				// Keeps the text after the last backslash: "\My Documents\a.txt" gives "a.txt".
 				// With no backslash LastIndexOf returns -1, so the whole name is kept.
-				string fileName = actualFileName.Substring(1+actualFileName.LastIndexOf("\\"));
-                
-				nomi = fileName ;
+				nomi = actualFileName.Substring(1+actualFileName.LastIndexOf("\\"));
 				// The "*" suffix marks edits not yet written to the file.
 				if (isSaved==false)
 				{
